@@ -4,7 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data;
 using DBSync.ServerService;
-using DBSync.NorleRio;
+using NorleRio;
 using System.Collections;
 
 namespace DBSync {
@@ -31,7 +31,7 @@ namespace DBSync {
         /// <summary>
         /// Objeto para uso do SqlConn
         /// </summary>
-        private DBSync.NorleRio.SqlConn Conn;
+        private NorleRio.SqlConn Conn;
         /// <summary>
         /// Definição de variável que chama Aborta a chamada
         /// </summary>
