@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace DBSync {
@@ -8,9 +9,17 @@ namespace DBSync {
         /// </summary>
         [STAThread]
         static void Main() {
+            AppDomain.CurrentDomain.ResourceResolve += OdbcMetaData;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new frmMain());
+        }
+
+        /// <summary>
+        /// Hands Mono, whose System.Data lacks it, the ODBC metadata that OdbcConnection.GetSchema reads.
+        /// </summary>
+        internal static Assembly OdbcMetaData(object sender, ResolveEventArgs args) {
+            return args.Name == "System.Data.Odbc.OdbcMetaData.xml" ? typeof(Program).Assembly : null;
         }
     }
 }

@@ -171,7 +171,7 @@ namespace DBSync {
             foreach (DataRow row in data.Rows) {
                 if ((row["TYPE"].ToString() == "3") && (row["INDEX_NAME"].ToString().ToLower() == index)) {
                     if (row["ORDINAL_POSITION"].ToString() == pos) {
-                        result = ", [" + row["COLUMN_NAME"].ToString().ToLower() + "]";
+                        result = ",[" + row["COLUMN_NAME"].ToString().ToLower() + "]";
                         result += this.GetIndexNextField(data, index, position + 1);
                         break;
                     }
@@ -195,7 +195,7 @@ namespace DBSync {
                         fType = fType + " CONSTRAINT " + this.Service.GetPrimaryKeyConstraintName(name) + " PRIMARY KEY";
                     }
                     result = result + "[" + fName + "] " + fType;
-                    if (i < count) result += ", ";
+                    if (i < count - 1) result += ", ";
                 }
                 result += " )";
             }
