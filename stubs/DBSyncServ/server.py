@@ -73,7 +73,7 @@ class Reader:
         m = re.search(r"CONSTRAINT\s+(\w+)\s+PRIMARY\s+KEY", sql[0] if sql else "", re.I)
         return [("GetPrimaryKeyConstraintNameResult", m.group(1) if m else "")]
 
-    def GetDataStart(self, table, where=None):
+    def GetDataStart(self, table, where):
         cursor = self.db.execute("SELECT * FROM %s%s" % (table, " WHERE " + where if where else ""))
         self.rows = cursor.fetchall()
         fields = "".join(any_type("xsd:string", escape(d[0].lower())) for d in cursor.description)
