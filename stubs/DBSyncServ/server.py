@@ -57,7 +57,7 @@ class Reader:
                 kind = "Identity"
             fields += element("Field", element("Name", escape(name)) + element("Type", kind)
                               + element("Size", m.group(3) or "0") + element("Decimal", m.group(4) or "0")
-                              + element("Primary", str(pk > 0).lower()) + element("Null", str(not notnull).lower()))
+                              + element("Primary", boolean(pk)) + element("Null", boolean(not notnull)))
         return [("GetTableStructureResult", fields)]
 
     def GetTableIndexes(self, table):
