@@ -49,10 +49,11 @@ namespace NorleRio
         }
 
         /// <summary>
-        ///   Commits the ODBC Transaction
+        ///   Commits the ODBC Transaction; rolls it back and returns false when the commit fails
         /// </summary>
-        public void EndTransaction()
+        public bool EndTransaction()
         {
+            bool committed = true;
             if (trans != null)
             {
                 try
@@ -61,13 +62,22 @@ namespace NorleRio
                 }
                 catch (System.Exception ex)
                 {
+                    committed = false;
                     if (Mess != null)
                     {
                         Mess.Flush("EndTransaction: " + ex.Message);
                     }
+                    try
+                    {
+                        trans.Rollback();
+                    }
+                    catch
+                    {
+                    }
                 }
                 trans = null;
             }
+            return (committed);
         }
 
         public bool InTransaction()
@@ -173,7 +183,9 @@ namespace NorleRio
         public void Close()
         {
             EndTransaction();
-            foreach (SqlStmt stmt in stmts)
+            SqlStmt[] closing = stmts.ToArray();
+            stmts.Clear();
+            foreach (SqlStmt stmt in closing)
             {
                 if (stmt != null)
                 {

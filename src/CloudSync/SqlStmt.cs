@@ -14,7 +14,7 @@ namespace NorleRio
         public int RowsAffected = 0;
         public string LastError = "";
 
-        private Hashtable SQLParams = new Hashtable();
+        private Hashtable SQLParams = new Hashtable(StringComparer.OrdinalIgnoreCase);
 
         public SqlStmt(SqlConn conn)
         {
@@ -68,9 +68,10 @@ namespace NorleRio
                     }
                     if (SQLParams.Count > 0)
                     {
-                        foreach (DictionaryEntry ht in SQLParams)
+                        cmd.CommandText = ParseKeys(selectStr, HashKeys);
+                        foreach (string key in HashKeys)
                         {
-                            cmd.Parameters.Add(new OdbcParameter((string)ht.Key, ht.Value));
+                            cmd.Parameters.Add(new OdbcParameter(key, SQLParams[key]));
                         }
                         SQLParams.Clear();
                     }
@@ -223,7 +224,7 @@ namespace NorleRio
             {
                 try
                 {
-                    result = ((System.Double)(rdr[field]));
+                    result = Convert.ToDouble(rdr[field]);
                 }
                 catch
                 {
@@ -249,7 +250,7 @@ namespace NorleRio
             {
                 try
                 {
-                    result = (int)(rdr[field]);
+                    result = Convert.ToInt32(rdr[field]);
                 }
                 catch
                 {
