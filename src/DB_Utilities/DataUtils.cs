@@ -165,7 +165,7 @@ namespace NorleRio
             string retVal = v;
             if (retVal.ToLower() != "null")
             {
-                int n = this.FieldList.IndexOf(colName);
+                int n = this.FieldList.IndexOf(colName.ToLower());
                 if (n >= 0)
                 {
                     int l = retVal.Length;
@@ -173,10 +173,10 @@ namespace NorleRio
                     {
                         if (retVal.StartsWith("'") && retVal.EndsWith("'"))
                         {
-                            l-= -2;
+                            l-= 2;
                             if (l > (int)this.LengthList[n])
                             {
-                                retVal = retVal.Substring(1, (int)this.LengthList[n] + 1) + "'";
+                                retVal = retVal.Substring(0, (int)this.LengthList[n] + 1) + "'";
                             }
                         }
                         else
@@ -230,7 +230,7 @@ namespace NorleRio
 
         public int Add(string colName, double f)
         {
-            return Add(colName, f.ToString(), false);
+            return Add(colName, f.ToString(System.Globalization.CultureInfo.InvariantCulture), false);
         }
 
         public int Add(string colName, bool b)
@@ -262,7 +262,7 @@ namespace NorleRio
                     }
                 case dbType.Access:
                     {
-                        fValue = "GETTIME()";
+                        fValue = "NOW()";
                         break;
                     }
                 default:

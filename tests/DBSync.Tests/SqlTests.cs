@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using NorleRio;
 using Xunit;
 using static DBSync.Tests.ServerStandIn;
@@ -53,6 +55,24 @@ namespace DBSync.Tests
             Assert.True(own.DoSQL("SELECT 1 AS one"));
             own.Close(false);
             Assert.Null(own.dbConnection);
+        }
+
+        [Fact]
+        public void SqlHelper_WritesDoublesWithPoint_NowForAccess()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                SqlHelper hlp = new SqlHelper(SqlHelper.dbType.Access);
+                hlp.Add("speed", 40.5);
+                hlp.AddNow("stamp");
+                Assert.Equal("INSERT INTO t (speed, stamp) VALUES (40.5, NOW())", hlp.BuildInsert("INSERT INTO t"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }
