@@ -532,6 +532,7 @@ namespace DBSync {
                                 ticksBase = now.Ticks;
 
                                 c = 0;
+                                w = 0; x = 0;
 
                                 if (p > -1)
                                     sql.DoSQL(SqlCommands.SetIdentityInsert(own + tableName, true));
@@ -541,7 +542,6 @@ namespace DBSync {
                                     b = Service.GetDataStart(tableName, dataSel, out fields, out lines, out extra);
                                     while (true) {
                                         c += lines.Length;
-                                        w = 0; x = 0;
                                         FeedBack(lbl, tableName, ticksBase, c, -1);
                                         for (i = 0; i < lines.Length; i++) {
                                             if (((i + 1) % 17) == 0) FeedBack(lbl, tableName, ticksBase, c, i);
@@ -583,6 +583,7 @@ namespace DBSync {
                                     Service.Abort();
                                 }
 
+                                if (Service.LastError != "") Error.Append(Common.TimeStamp() + " - Error during Server fetch of Table Data on \"" + tableName + "\".\r\n");
                                 if (x > 0) Error.AppendFormat("{0} - Error × {1:D} during Table Data sync. check on \"{2}\".\r\n", Common.TimeStamp(), x, tableName);
                                 if (w > 0) Error.AppendFormat("{0} - Error × {1:D} during Table Data sync. on \"{2}\".\r\n", Common.TimeStamp(), w, tableName);
 

@@ -8,6 +8,7 @@ namespace DBSync
     {
         Reader Service;
         CookieContainer Cookies;
+        public string LastError = "";
 
         public WebService(string url)
         {
@@ -119,6 +120,7 @@ namespace DBSync
             fields = new object[0];
             values = new object[0];
             quotes = new object[0];
+            LastError = "";
             try
             {
                 return this.Service.GetDataStart(table, where, out fields, out values, out quotes);
@@ -126,6 +128,7 @@ namespace DBSync
             catch (Exception e)
             {
                 Global.messLog.Flush(e.Message);
+                LastError = e.Message;
                 return false;
             }
         }
@@ -138,8 +141,10 @@ namespace DBSync
             {
                 return this.Service.GetDataNext(table, out values, out quotes);
             }
-            catch
+            catch (Exception e)
             {
+                Global.messLog.Flush(e.Message);
+                LastError = e.Message;
                 return false;
             }
         }

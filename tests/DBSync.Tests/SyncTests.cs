@@ -28,7 +28,7 @@ namespace DBSync.Tests
             return Client("SELECT group_concat(name) FROM (SELECT name FROM sqlite_master WHERE type='" + type + "' AND sql IS NOT NULL ORDER BY name)");
         }
 
-        private static Synchronizer Synchronize(Action<Synchronizer> before)
+        private static Synchronizer Synchronize(Action<Synchronizer> before, ToolStripStatusLabel lbl = null)
         {
             Settings app = new Settings();
             app.LoadSettings();
@@ -36,7 +36,7 @@ namespace DBSync.Tests
             Assert.True(sync.Connect());
             Assert.True(sync.ServerConnectionReady());
             before(sync);
-            sync.DatabaseSynchronize(new ToolStripStatusLabel());
+            sync.DatabaseSynchronize(lbl ?? new ToolStripStatusLabel());
             sync.Disconnect();
             return sync;
         }
@@ -134,6 +134,21 @@ namespace DBSync.Tests
 
             Assert.Equal("driver", Tables("table"));
             Assert.Equal("2", Client("SELECT count(*) FROM driver"));
+        }
+
+        [Fact]
+        public void DataErrors_CountedOverAllBatches_ServerDropWhilePagingReported()
+        {
+            // rows 1 to 3 of route, in the first of its batches of 50, fail on the client
+            Sql(ClientDb, "CREATE TABLE route (id INTEGER PRIMARY KEY CHECK (id > 3), date DATETIME, name VARCHAR(40), code CHAR(4), distance DECIMAL(8,2), toll MONEY, speed FLOAT, active BIT)");
+            ToolStripStatusLabel lbl = new ToolStripStatusLabel();
+            lbl.TextChanged += delegate { if (lbl.Text.EndsWith(" Table route recs 100")) server.Dispose(); };
+
+            string errors = Synchronize(sync => { }, lbl).Error.ToString();
+
+            Assert.Contains("Error × 3 during Table Data sync. on \"route\"", errors);
+            Assert.Contains("Error during Server fetch of Table Data on \"route\"", errors);
+            Assert.Equal("97", Client("SELECT count(*) FROM route"));
         }
 
         [Fact]
