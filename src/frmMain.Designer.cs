@@ -53,7 +53,7 @@ namespace DBSync
 			this.btnOnce.TabIndex = 5;
 			this.btnOnce.Text = "One Time";
 			this.btnOnce.UseVisualStyleBackColor = true;
-			this.btnOnce.Click += new System.EventHandler(this.btn_OnceClick);
+			this.btnOnce.Click += new System.EventHandler(this.btnOnce_Click);
 			// 
 			// btnExit
 			// 
@@ -63,7 +63,7 @@ namespace DBSync
 			this.btnExit.TabIndex = 6;
 			this.btnExit.Text = "E&xit";
 			this.btnExit.UseVisualStyleBackColor = true;
-			this.btnExit.Click += new System.EventHandler(this.btn_ExitClick);
+			this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
 			// 
 			// txtInterval
 			// 

@@ -57,7 +57,7 @@ namespace DBSync
 			btnOnce.Enabled = true;
 		}
 
-		private void btn_OnceClick(object sender, System.EventArgs e)
+		private void btnOnce_Click(object sender, System.EventArgs e)
 		{
 			lblStatus.Text = "Synchronizing ...";
 			ErrorStatus(false);
@@ -72,7 +72,7 @@ namespace DBSync
 			lblStatus.Text = "Ready ...";
 		}
 
-		private void btn_ExitClick(object sender, System.EventArgs e)
+		private void btnExit_Click(object sender, System.EventArgs e)
 		{
 			Close();
 		}
