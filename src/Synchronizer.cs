@@ -314,9 +314,7 @@ namespace DBSync {
         }
 
         private void FeedBack(ToolStripStatusLabel lbl, string name, long d, int cnt, int rec) {
-            TimeSpan ts;
-            DateTime n = DateTime.Now;
-            ts = new TimeSpan(n.Ticks - d);
+            TimeSpan ts = new TimeSpan(DateTime.Now.Ticks - d);
             string txt = Math.Truncate(ts.TotalSeconds).ToString() + " Table " + name + " recs " + cnt.ToString();
             if (rec != -1) txt += " - " + rec.ToString();
             lbl.Text = txt;
@@ -334,15 +332,15 @@ namespace DBSync {
             vars.Tables = this.Service.GetTableList();
 
             
-            DatabaseSynchronizeVariables varsExtra = new DatabaseSynchronizeVariables();
-            varsExtra.Tables = this.Conn.GetTableNames();
+            DatabaseSynchronizeVariables clientVars = new DatabaseSynchronizeVariables();
+            clientVars.Tables = this.Conn.GetTableNames();
 
             if (vars.Tables == null)
                 vars.Tables = new string[0];
 
             if (vars.Tables.Length > 0) {
                 bool ignore, primary, b;
-                int i, j;
+                int i;
                 int p, v, w, x;
                 Field[] tableData;
                 Index[] indexData;
@@ -360,10 +358,10 @@ namespace DBSync {
                         vars.Ndx++;
                     }
                     // Ajusta o nome das tabelas para minúsculo
-                    varsExtra.Ndx = 0;
-                    while (varsExtra.Ndx < varsExtra.Tables.Length) {
-                        varsExtra.Tables[varsExtra.Ndx] = varsExtra.Tables[varsExtra.Ndx].ToLower();
-                        varsExtra.Ndx++;
+                    clientVars.Ndx = 0;
+                    while (clientVars.Ndx < clientVars.Tables.Length) {
+                        clientVars.Tables[clientVars.Ndx] = clientVars.Tables[clientVars.Ndx].ToLower();
+                        clientVars.Ndx++;
                     }
 
                     for (vars.Ndx = 0; vars.Ndx < vars.Tables.Length; vars.Ndx++) {
@@ -394,13 +392,13 @@ namespace DBSync {
 
                             if ((tableData != null) && (indexData != null)) {
                                 ignore = false;
-                                varsExtra.Ndx = 0;
-                                while (varsExtra.Ndx < varsExtra.Tables.Length) {
-                                    if (tableName == varsExtra.Tables[varsExtra.Ndx]) {
+                                clientVars.Ndx = 0;
+                                while (clientVars.Ndx < clientVars.Tables.Length) {
+                                    if (tableName == clientVars.Tables[clientVars.Ndx]) {
                                         ignore = true;
                                         break;
                                     }
-                                    varsExtra.Ndx++;
+                                    clientVars.Ndx++;
                                 }
 
                                 if (!ignore) {
@@ -424,8 +422,8 @@ namespace DBSync {
                                         cmd = tableData[vars.Nd2].Name.ToLower();
                                         fldRow = null;
                                         ignore = false;
-                                        for (varsExtra.Nd2 = 0; varsExtra.Nd2 < clientFields.Rows.Count; varsExtra.Nd2++) {
-                                            fldRow = clientFields.Rows[varsExtra.Nd2];
+                                        for (clientVars.Nd2 = 0; clientVars.Nd2 < clientFields.Rows.Count; clientVars.Nd2++) {
+                                            fldRow = clientFields.Rows[clientVars.Nd2];
                                             if (cmd == this.GetColumnName(fldRow)) {
                                                 ignore = true;
                                                 break;
@@ -527,9 +525,7 @@ namespace DBSync {
                                 object[] extra;
                                 int c;
                                 bool ok;
-                                long ticksBase;
-                                DateTime now = DateTime.Now;
-                                ticksBase = now.Ticks;
+                                long ticksBase = DateTime.Now.Ticks;
 
                                 c = 0;
                                 w = 0; x = 0;
