@@ -110,9 +110,7 @@ namespace DBSync
 
         public object[] GetTableDataNext(string table)
         {
-
-            object[] o = this.Service.GetTableDataNext(table);
-            return o;
+            return this.Service.GetTableDataNext(table);
         }
 
         public bool GetDataStart(string table, string where, out object[] fields, out object[] values, out object[] quotes)

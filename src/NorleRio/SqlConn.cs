@@ -223,8 +223,7 @@ namespace NorleRio
 
         public DataTable GetSchema(string tableName)
         {
-            DataTable dt = GetSchema(tableName, false);
-            return (dt);
+            return (GetSchema(tableName, false));
         }
 
         private string GetUser()
