@@ -3,11 +3,11 @@ using System.IO;
 
 namespace DBSync {
     public class Common {
-        public static int StrToInt(string value, int defult) {
+        public static int StrToInt(string value, int def) {
             try {
                 return System.Convert.ToInt32(value);
             } catch {
-                return defult;
+                return def;
             }
         }
 

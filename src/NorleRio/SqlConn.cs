@@ -312,21 +312,21 @@ namespace NorleRio
             {
                 ConnectName = "MobileDataConnectionString";
             }
-            ConnectionStringSettings conenct = ConfigurationManager.ConnectionStrings[ConnectName];
-            if (conenct == null)
+            ConnectionStringSettings connect = ConfigurationManager.ConnectionStrings[ConnectName];
+            if (connect == null)
             {
                 for (int i = 1; i < ConfigurationManager.ConnectionStrings.Count; i++)
                 {
                     if (ConfigurationManager.ConnectionStrings[i].Name.Contains(ConnectName))
                     {
-                        conenct = ConfigurationManager.ConnectionStrings[i];
+                        connect = ConfigurationManager.ConnectionStrings[i];
                         break;
                     }
                 }
             }
-            if (conenct != null)
+            if (connect != null)
             {
-                return (conenct.ConnectionString);
+                return (connect.ConnectionString);
             }
             else
             {
