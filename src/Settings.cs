@@ -32,7 +32,7 @@ namespace DBSync
             Clear();
             WebServiceURL = GetSetting("WebServiceURL");
             ServiceFrequency = Common.StrToInt(GetSetting("ServiceFrequency"), 1);
-            ServiceStart = Common.StrToDate(GetSetting("ServiceStart"),"HH:mm");
+            ServiceStart = Common.StrToDate(GetSetting("ServiceStart"),Common.TIME);
             int i = Common.StrToInt(GetSetting("IgnoreTableCount"), 0);
             if (i > 0)
             {
@@ -66,7 +66,7 @@ namespace DBSync
             config.AppSettings.Settings.Remove("ServiceFrequency");
             config.AppSettings.Settings.Remove("ServiceStart");
             config.AppSettings.Settings.Add("ServiceFrequency", ServiceFrequency.ToString());
-            config.AppSettings.Settings.Add("ServiceStart", ServiceStart.ToString("HH:mm"));
+            config.AppSettings.Settings.Add("ServiceStart", ServiceStart.ToString(Common.TIME));
             config.Save(ConfigurationSaveMode.Modified);
         }
 

@@ -20,7 +20,7 @@ namespace DBSync
 			App = new Settings();
 			App.LoadSettings();
 			txtInterval.Value = App.ServiceFrequency;
-			txtStart.Text = App.ServiceStart.ToString("HH:mm");
+			txtStart.Text = App.ServiceStart.ToString(Common.TIME);
 		}
 
 		private void btnMain_Click(object sender, System.EventArgs e)
@@ -33,7 +33,7 @@ namespace DBSync
 			txtInterval.Enabled = false;
 			txtStart.Enabled = false;
 			App.ServiceFrequency = (int)Math.Round(txtInterval.Value);
-			App.ServiceStart = Common.StrToDate(txtStart.Text, "HH:mm");
+			App.ServiceStart = Common.StrToDate(txtStart.Text, Common.TIME);
 			App.SaveSettings();
 
 			tmrMain.Interval = Math.Max(1, MinutesFromNow(App.ServiceStart)) * 60 * 1000;	// start time is set at first
@@ -80,8 +80,8 @@ namespace DBSync
 		private void txtStart_Leave(object sender, System.EventArgs e)
 		{
 			// make sure it is formatted correctly
-			DateTime start = Common.StrToDate(txtStart.Text, "HH:mm");
-			txtStart.Text = start.ToString("HH:mm");
+			DateTime start = Common.StrToDate(txtStart.Text, Common.TIME);
+			txtStart.Text = start.ToString(Common.TIME);
 		}
 
 		private void tmrMain_Tick(object sender, System.EventArgs e)
